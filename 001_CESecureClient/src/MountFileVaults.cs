@@ -1,0 +1,153 @@
+/*
+ * Unlocks an existing vault file as a drive and reports the outcome as a display string. FileMount
+ * sizes a Vault from the file on disk and builds mount options from the static VaultOptions
+ * settings. It picks a letter with nextAvailabledrive, dismounts idle volumes, then hands
+ * everything to the engine and maps its MountResult to a message. Failures come back as messages,
+ * never as exceptions.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Management;
+using MeltaZo.CESecure.EncryptoController;
+using MeltaZo.CESecure.EncryptoData;
+using MeltaZo.EncryptoApi;
+
+namespace CESecureClient
+{
+    class MountFileVaults
+    {
+        public string FileMount(string fPath, string fPassPhrase) {
+            string statusStr = string.Empty;
+            Vault nuVault = new Vault();
+            string driveLetter = string.Empty;
+            string fPath1 = fPath;
+            long fSize = 0;
+
+            try {
+                
+                // Reading Length throws when the file is missing or unreadable, which ends the
+                // call with the "Error: Vault not Found" message; otherwise the file length
+                // becomes the vault size.
+                FileInfo testg = new FileInfo(fPath1);
+                fSize = testg.Length;
+            } catch (Exception ex) {
+                return "Error: Vault not Found : " + ex.Message;
+            }
+
+            try
+            {
+                nuVault.Path = fPath1;
+                nuVault.Size = fSize;
+
+            }
+            catch (Exception ex)
+            {
+                return "Error System : " + ex.Message;
+            }
+             // Set the mount options : Drive Letter must not be in use
+             statusStr = null;
+            MountOptionsManaged mountOptions = new MountOptionsManaged();
+            // The same letter goes into the options and is the first MountVault argument, so both
+            // agree; it is "W" whenever the network-drive query fails.
+            driveLetter = nextAvailabledrive();
+            string xletter1 = driveLetter;
+            mountOptions.DriveLetter = xletter1;
+            mountOptions.OpenExplorerWindows = VaultOptions.launchFileExplorer;
+            mountOptions.ReadOnly = VaultOptions.openAsReadOnly;
+            mountOptions.Removable = VaultOptions.openAsRemovable;
+            mountOptions.VolumeName = "Encrypted";
+
+             // dismount any idle volumes
+            Processor.DismountIdleVolumes(VaultOptions.idleTimeOut);
+
+            // Mount it and hve it the drive letter and vault obects and options
+            MountData mData = new MountData();
+            // Volumes idle longer than VaultOptions.idleTimeOut have just been dismounted; the
+            // passphrase is wrapped in a SingleCredential for the engine.
+            mData.MountCredential = new SingleCredential(fPassPhrase);
+            mData.MountOptions.VolumeName = "Encrypted";
+
+            
+             // use the nuVault as the vault object.
+            try
+            {
+                MountResult result = EncryptoController.General.Engine.MountVault(xletter1, nuVault, mountOptions, mData.MountCredential);              
+                // Both success codes return the drive message at once. Credential problems,
+                // including BadAlgorithmId and KeyInitializationPending, read as an invalid
+                // password, and anything unlisted gives the generic mount failure.
+                switch (result)
+                {
+                    case MountResult.Success:
+                    case MountResult.SuccessReadOnly:
+                         return " Vault Unlocked as Drive : " + driveLetter;
+                    case MountResult.IllegalAbort:
+                        statusStr = "Error System : Illegal Abort";
+                        break;
+                    case MountResult.CreateMountPointFailed:
+                    case MountResult.DriveLetterInUse:
+                        statusStr = "Error with that drive letter";
+                        break;
+                    case MountResult.BadAlgorithmId:
+                    case MountResult.KeyInitializationPending:
+                    case MountResult.InvalidPassword:
+                    case MountResult.InvalidCredential:
+                        statusStr = " Invalid Password ";
+                        break;
+                    case MountResult.AlreadyMounted:
+                        statusStr = "This Vault is already mounted";
+                        break;
+                    case MountResult.AllocationFailed:
+                    case MountResult.AllocationTimeOut:
+                    default:
+                        {
+                            statusStr = "Failure Mounting Drive";
+                            break;
+                        }
+                }
+
+                return statusStr;
+            }
+            catch (ArgumentOutOfRangeException ax)
+            {
+                return "System Error : " + ax.Message;
+            }
+            catch (Exception ex)
+            {
+                return "System Error : " + ex.Message;
+            }
+        }
+
+        private string nextAvailabledrive() {
+            int j = 72;
+            List<string> comps = new List<string>();
+            string returnDriveLetter = "W";
+            comps.AddRange(Directory.GetLogicalDrives());
+            ManagementObjectSearcher searcher;
+            try
+            {
+                searcher = new ManagementObjectSearcher("SELECT * FROM Win32_NetworkConnection");
+                foreach (ManagementObject drive in searcher.Get())
+                {
+                    // A LocalName such as "Z:" is cut to its first character. The list is
+                    // re-sorted only when a network connection exists; otherwise entries keep the
+                    // order GetLogicalDrives gives.
+                    comps.Add(Convert.ToString(drive["LocalName"]).Remove(1));
+                    comps.Sort();
+                }
+            }
+            catch
+            {
+            return returnDriveLetter; }    
+            foreach (string n in comps) {
+                if (n.Contains(Convert.ToString(Convert.ToChar(Convert.ToInt32(j))))) {
+                    j += 1;
+                }
+            }
+
+            // Found the first available drive letter!!
+            returnDriveLetter = Convert.ToString(Convert.ToChar(Convert.ToInt32(j)));
+            return returnDriveLetter;
+        }
+    }
+}
