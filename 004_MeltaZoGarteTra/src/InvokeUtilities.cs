@@ -19,7 +19,7 @@ namespace MeltaZo.GarteTra
         /// delegate will be invoked from the current thread.</param>
         /// <param name="args">The argument that is passed to the delegate. Method prototype must be
         /// (object sender, EventArgs args).</param>
-        public static void InvokeEvent(Delegate method, object sender, EventArgs args)
+        public static void InvokeEvent(this Delegate method, object sender, EventArgs args)
         {
             if (method == null)
                 return;

@@ -24,7 +24,9 @@ namespace MeltaZo.GarteTra {
         /// <summary>Windows 98 operating system.</summary>
         Windows98 = 64,
         /// <summary>Windows Me operating system.</summary>
-        WindowsME = 128
+        WindowsME = 128,
+        /// <summary>Windows 7 operating system.</summary>
+        Windows7 = 256
     }
 
     #endregion

@@ -12,6 +12,7 @@ using System.Drawing;
 using System.Collections.Generic;
 
 using System.Windows.Forms;
+using MeltaZo.GarteTra.Properties;
 
 namespace MeltaZo.GarteTra.Controls
 {

@@ -802,7 +802,7 @@ namespace MeltaZo.GarteTra.Controls
 			// The array is indexed by WizardHostButton values, so its size and slots must match
 			// that enum.
 			_buttons = new Button[3];
-			_buttons[(int)WizardHostButton.Previous] = btnPrevious;
+			_buttons[(int)WizardHostButton.Back] = btnPrevious;
 			_buttons[(int)WizardHostButton.Next] = btnNext;
 			_buttons[(int)WizardHostButton.Cancel] = btnCancel;
 		}
