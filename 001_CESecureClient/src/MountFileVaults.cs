@@ -85,7 +85,7 @@ namespace CESecureClient
                         statusStr = "Error System : Illegal Abort";
                         break;
                     case MountResult.CreateMountPointFailed:
-                    case MountResult.DriveLetterInUse:
+                    case MountResult.DriveLetterUnavailable:
                         statusStr = "Error with that drive letter";
                         break;
                     case MountResult.BadAlgorithmId:

@@ -398,7 +398,7 @@ namespace MeltaZo.CESecure.EncryptoController
             mountOptions.DriveLetter = driveLetter;
             mountOptions.OpenExplorerWindows = false;
 
-            // The string names the credential; the pass phrase is set on its Password value next.
+            // The string is a first pass phrase, replaced at once by setting its Password value.
             SingleCredential credential = new SingleCredential("Primary Password");
             credential.Password.Value = password;
 

@@ -123,7 +123,16 @@ namespace MeltaZo.CESecure.EncryptoData
         Failed0 = 0,
         Success = 1,
         SuccessShared = 2,
+        SuccessReadOnly = 3,
+        IllegalAbort = -9,
+        CreateMountPointFailed = -10,
+        BadAlgorithmId = -11,
+        KeyInitializationPending = -12,
+        InvalidCredential = -13,
+        AllocationFailed = -14,
+        AllocationTimeOut = -15,
         NotMounted = 1024,
+        Unknown = 1025,
     }
 		
     public enum DismountResult
@@ -143,7 +152,9 @@ namespace MeltaZo.CESecure.EncryptoData
     public enum DriveFormat {
         None,
         Fat32,
-        Ntfs
+        Ntfs,
+        ExFat,
+        Encrypto
     }
     public enum EncryptoStatusState
     {
@@ -218,7 +229,8 @@ namespace MeltaZo.CESecure.EncryptoData
         VMWareSwap = 0xFC,
         LinuxRaid = 0xFD,
         WinNTHidden = 0xFE,
-        Other = 0xFF
+        Other = 0xFF,
+        Unknown = -1
     }
 
     public enum ProductEdition
