@@ -493,7 +493,7 @@ namespace MeltaZo.CESecure.EncryptoController
             {
                 _autoEncryptComplete = true;
             }
-            return EncryptoStatusResponse.DoContinue;
+            return EncryptoStatusResponse.Continue;
         }
     }
 

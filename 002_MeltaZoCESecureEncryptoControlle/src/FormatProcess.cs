@@ -35,9 +35,9 @@ namespace MeltaZo.CESecure.EncryptoController
             FormatResult result = (FormatResult)e.Result;
             if (_formatCB != null)
             {
-                // Only FR_ERROR maps to FAILED; every other result, including any non-error
-                // warning code, is reported as COMPLETE with the result attached.
-                _formatCB.InvokeEvent(this, new FormatDeviceStageChangeEventArgs(result == FormatResult.FR_ERROR ? FormatStage.FAILED : FormatStage.COMPLETE, result));
+                // Only Error maps to the Error stage; every other result, including any non-error
+                // warning code, is reported as Completed with the result attached.
+                _formatCB.InvokeEvent(this, new FormatDeviceStageChangeEventArgs(result == FormatResult.Error ? FormatStage.Error : FormatStage.Completed, result));
             }
         }
 

@@ -108,6 +108,7 @@ namespace MeltaZo.CESecure.EncryptoData
         AccessDenied = 38,
         ModeInitFailed = 39,
         DoNotReport = 100,
+        Error = -1,
     }
 
     public enum MountResult
