@@ -12,6 +12,7 @@ using System.Management;
 using MeltaZo.CESecure.EncryptoController;
 using MeltaZo.CESecure.EncryptoData;
 using MeltaZo.EncryptoApi;
+using EncryptoController = MeltaZo.CESecure.EncryptoController;
 
 namespace CESecureClient
 {
