@@ -42,16 +42,7 @@ namespace MeltaZo.CESecure.EncryptoData
                 return value.Length >= 6;
             }
 
-            bool lower = false, upper = false, digit = false, other = false;
-            foreach ( char ch in value )
-            {
-                if ( char.IsLower( ch ) ) lower = true;
-                else if ( char.IsUpper( ch ) ) upper = true;
-                else if ( char.IsDigit( ch ) ) digit = true;
-                else other = true;
-            }
-            int classes = ( lower ? 1 : 0 ) + ( upper ? 1 : 0 ) + ( digit ? 1 : 0 ) + ( other ? 1 : 0 );
-            return value.Length >= 8 && classes >= 3;
+            return value.Length >= 8 && PasswordVerify.CountCharacterClasses( value ) >= 3;
         }
     }
 }

@@ -20,15 +20,7 @@ namespace MeltaZo.GarteTra
                 return PasswordStrength.Unrated;
             }
 
-            bool lower = false, upper = false, digit = false, other = false;
-            foreach (char ch in password)
-            {
-                if (char.IsLower(ch)) lower = true;
-                else if (char.IsUpper(ch)) upper = true;
-                else if (char.IsDigit(ch)) digit = true;
-                else other = true;
-            }
-            int classes = (lower ? 1 : 0) + (upper ? 1 : 0) + (digit ? 1 : 0) + (other ? 1 : 0);
+            int classes = CountCharacterClasses(password);
 
             if (password.Length >= 12 && classes == 4)
             {
@@ -43,6 +35,23 @@ namespace MeltaZo.GarteTra
                 return PasswordStrength.Medium;
             }
             return PasswordStrength.Weak;
+        }
+
+        /// <summary>
+        /// Counts the classes present in a password, from 0 to 4: lowercase letters, uppercase
+        /// letters, digits, and all other characters.
+        /// </summary>
+        public static int CountCharacterClasses(string password)
+        {
+            bool lower = false, upper = false, digit = false, other = false;
+            foreach (char ch in password)
+            {
+                if (char.IsLower(ch)) lower = true;
+                else if (char.IsUpper(ch)) upper = true;
+                else if (char.IsDigit(ch)) digit = true;
+                else other = true;
+            }
+            return (lower ? 1 : 0) + (upper ? 1 : 0) + (digit ? 1 : 0) + (other ? 1 : 0);
         }
     }
 }
