@@ -335,8 +335,7 @@ namespace MeltaZo.EncryptoApi
             {
                 Console.WriteLine("Stand-in engine: dismounted {0}: ({1}, {2})", mount.Letter, mount.DriveName, why);
             }
-            mounts.RemoveAll(which);
-            WriteMounts(mounts);
+            WriteMounts(mounts.FindAll(m => !gone.Contains(m)));
             return gone.Count;
         }
 
@@ -374,43 +373,60 @@ namespace MeltaZo.EncryptoApi
             {
                 return null;
             }
-            return FindDevice(Int32.Parse(name.Groups[1].Value, CultureInfo.InvariantCulture), Int32.Parse(name.Groups[2].Value, CultureInfo.InvariantCulture));
+            return FindDevice(Number(name, 1), Number(name, 2));
+        }
+
+        static string DevicesFolder { get { return Path.Combine(Root, "devices"); } }
+
+        /// <summary>The backing files whose names hold a disk, a partition and a letter.</summary>
+        static IEnumerable<Match> DeviceFiles()
+        {
+            foreach (string file in Directory.GetFiles(DevicesFolder))
+            {
+                Match match = DeviceFile.Match(Path.GetFileName(file));
+                if (match.Success)
+                {
+                    yield return match;
+                }
+            }
+        }
+
+        static int Number(Match match, int group)
+        {
+            return Int32.Parse(match.Groups[group].Value, CultureInfo.InvariantCulture);
         }
 
         static string FindDevice(int disk, int partition)
         {
-            foreach (string file in Directory.GetFiles(Path.Combine(Root, "devices")))
+            foreach (Match match in DeviceFiles())
             {
-                Match match = DeviceFile.Match(Path.GetFileName(file));
-                if (match.Success && Int32.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture) == disk
-                    && Int32.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) == partition)
+                if (Number(match, 1) == disk && Number(match, 2) == partition)
                 {
-                    return file;
+                    return Path.Combine(DevicesFolder, match.Value);
                 }
             }
             return null;
         }
 
+        static PartitionType PartitionTypeOf(string file)
+        {
+            return ReadHeader(file) != null ? PartitionType.CESecure : PartitionType.Unformatted;
+        }
+
         public static List<AvailableDrive> GetAvailableFixedDisks()
         {
             List<AvailableDrive> drives = new List<AvailableDrive>();
-            foreach (string file in Directory.GetFiles(Path.Combine(Root, "devices")))
+            foreach (Match match in DeviceFiles())
             {
-                Match match = DeviceFile.Match(Path.GetFileName(file));
-                if (!match.Success)
-                {
-                    continue;
-                }
-                int disk = Int32.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture);
-                int partition = Int32.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture);
+                string file = Path.Combine(DevicesFolder, match.Value);
                 drives.Add(new AvailableDrive
                 {
-                    DriveName = String.Format(CultureInfo.InvariantCulture, @"\Device\Harddisk{0}\Partition{1}", disk, partition),
-                    DriveNumber = disk,
-                    RootDrive = partition == 1,
+                    DriveName = String.Format(CultureInfo.InvariantCulture, @"\Device\Harddisk{0}\Partition{1}", Number(match, 1), Number(match, 2)),
+                    DriveNumber = Number(match, 1),
+                    RootDrive = Number(match, 2) == 1,
                     DeviceSize = new FileInfo(file).Length,
                     DriveLetter = match.Groups[3].Value.ToUpperInvariant() + ":",
-                    PartitionType = GetPartitionType(disk, partition)
+                    PartitionType = PartitionTypeOf(file)
                 });
             }
             return drives;
@@ -419,11 +435,7 @@ namespace MeltaZo.EncryptoApi
         public static PartitionType GetPartitionType(int disk, int partition)
         {
             string file = FindDevice(disk, partition);
-            if (file == null)
-            {
-                return PartitionType.Unknown;
-            }
-            return ReadHeader(file) != null ? PartitionType.CESecure : PartitionType.Unformatted;
+            return file == null ? PartitionType.Unknown : PartitionTypeOf(file);
         }
 
         #endregion
