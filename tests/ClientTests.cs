@@ -55,6 +55,15 @@ namespace CESecure.Tests
         }
 
         [Fact]
+        public void CreatingAVaultInAMissingFolderFails()
+        {
+            string vault = Path.Combine(Dir, "missing", "mine.ces");
+            Assert.False(VaultController.CreateVault("Secret123", vault, 1 << 20));
+            Assert.Equal("fail", new CreateVaultFile().FormatCE(vault, "Secret123", "Mine"));
+            Assert.False(File.Exists(vault));
+        }
+
+        [Fact]
         public void QuietCommandLineWorksAndClosesTheWindow()
         {
             string vault = Path.Combine(Dir, "cli.ces");

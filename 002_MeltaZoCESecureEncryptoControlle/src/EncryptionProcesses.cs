@@ -465,10 +465,9 @@ namespace MeltaZo.CESecure.EncryptoController
                 new CredentialFormatOptions(new SingleCredential(password));
             Vault vault = new Vault(vaultFile, vaultSize);
             _autoEncryptComplete = false;
-            // Unlike the device path, this does not wait for completion, so true only means the
-            // format was started.
-            General.Engine.FormatVault(vault, formatOpt, cryptoOpt, credOptions, new EncryptoStatusCallback(AutoEncryptStatusUpdate));
-            return true;
+            // The vault format is synchronous, so its result is the outcome.
+            FormatResult result = General.Engine.FormatVault(vault, formatOpt, cryptoOpt, credOptions, new EncryptoStatusCallback(AutoEncryptStatusUpdate));
+            return (result == FormatResult.Success);
         }
 
         internal static bool AutoDismountDrive(string driveLetter, bool force)

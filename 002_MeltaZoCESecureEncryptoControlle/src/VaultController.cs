@@ -95,7 +95,7 @@ namespace MeltaZo.CESecure.EncryptoController
                 if (!info.Exists)
                 {
                     Logger.Error("Supplied file doesn't exist: {0}", fileName);
-                    // Missing files add no size here, but they are still copied later.
+                    // Missing files add no size here and are not copied later.
                     continue;
                 }
                 totalLength += info.Length;
@@ -148,7 +148,7 @@ namespace MeltaZo.CESecure.EncryptoController
                 String driveLetterDir = driveLetter + ":" + Path.DirectorySeparatorChar;
                 Logger.Verbose("Copying files into bucket: {0}", driveLetterDir);
 
-                foreach (String fileName in fileNames)
+                foreach (String fileName in Array.FindAll(fileNames, File.Exists))
                 {
                     // Files are placed flat in the vault root by file name, so two sources with
                     // the same name make the second File.Copy throw.
@@ -159,8 +159,11 @@ namespace MeltaZo.CESecure.EncryptoController
             }
             finally
             {
-                Logger.Verbose("Dismounting Vault: {0}", driveLetter);
-                VaultController.DismountVault(driveLetter);
+                if (driveLetter != null)
+                {
+                    Logger.Verbose("Dismounting Vault: {0}", driveLetter);
+                    VaultController.DismountVault(driveLetter);
+                }
             }
 
             return vaultName;
