@@ -280,10 +280,6 @@ namespace CESecure.Tests
             Assert.Equal("X", list.FindVault(dir + @"\b.ces").DriveLetter);
             Assert.Null(list.FindVault(dir + @"\c.ces"));
 
-            var reread = new VaultListDictionary();
-            reread.Load();
-            Assert.Equal(20, reread.FindVault(dir + @"\b.ces").Size);
-
             File.Delete(Dir + "/b.ces");
             list.SuspendEvents = true;
             list.TrimDeadVaults();
@@ -293,7 +289,17 @@ namespace CESecure.Tests
             Assert.Null(list.FindVault(dir + @"\b.ces"));
             list.TrimDeadVaults();
 
+            // A loaded list watches the folder and drops a deleted vault itself; waiting for it
+            // keeps its trim apart from the one below.
+            var reread = new VaultListDictionary();
+            reread.Load();
+            Assert.Equal(10, reread.FindVault(dir + @"\a.ces").Size);
+            Assert.Null(reread.FindVault(dir + @"\b.ces"));
+            var dropped = new ManualResetEvent(false);
+            reread.VaultListChanged += (s, e) => dropped.Set();
             File.Delete(Dir + "/a.ces");
+            Assert.True(dropped.WaitOne(10000));
+            Assert.Null(reread.FindVault(dir + @"\a.ces"));
             list.TrimDeadVaults();
             Assert.Single(removed);
             var after = new VaultListDictionary();
