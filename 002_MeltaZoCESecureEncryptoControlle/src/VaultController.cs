@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 
@@ -89,6 +90,7 @@ namespace MeltaZo.CESecure.EncryptoController
         public static String CreateBucket(String password, String bucketName, String targetDirectory, params String[] fileNames)
         {
             Int64 totalLength = 0;
+            List<String> existingFiles = new List<String>();
             foreach (String fileName in fileNames)
             {
                 FileInfo info = new FileInfo(fileName);
@@ -99,6 +101,7 @@ namespace MeltaZo.CESecure.EncryptoController
                     continue;
                 }
                 totalLength += info.Length;
+                existingFiles.Add(fileName);
             }
             if (totalLength == 0)
             {
@@ -148,7 +151,7 @@ namespace MeltaZo.CESecure.EncryptoController
                 String driveLetterDir = driveLetter + ":" + Path.DirectorySeparatorChar;
                 Logger.Verbose("Copying files into bucket: {0}", driveLetterDir);
 
-                foreach (String fileName in Array.FindAll(fileNames, File.Exists))
+                foreach (String fileName in existingFiles)
                 {
                     // Files are placed flat in the vault root by file name, so two sources with
                     // the same name make the second File.Copy throw.
