@@ -233,6 +233,27 @@ namespace CESecure.Tests
             ProgramArguments.Parse(new[] { "/DismountDriveLetter:x" });
             Assert.False(EncryptionProcesses.ProcessCommandLine());
             Assert.Empty(Mounted());
+
+            // A device too small to format reports the failure instead of waiting forever.
+            string devices = Path.Combine(Dir, "engine", "devices");
+            File.WriteAllBytes(Path.Combine(devices, "Harddisk1_Partition1_E.dev"), new byte[1 << 16]);
+            File.WriteAllBytes(Path.Combine(devices, "Harddisk2_Partition1_F.dev"), new byte[256]);
+            TextWriter console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                foreach (string disk in new[] { "1", "2" })
+                {
+                    ProgramArguments.Parse(new[] { "/AutoEncryptDevice", "/EncryptDeviceNumber:" + disk, "/EncryptPartitionNumber:1", "/Password:secret1", "/Quiet" });
+                    Assert.True(System.Threading.Tasks.Task.Run(() => EncryptionProcesses.ProcessCommandLine()).Wait(10000));
+                }
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.EndsWith("Success." + Environment.NewLine + "Failed." + Environment.NewLine, output.ToString());
         }
 
         [Fact]
@@ -306,6 +327,24 @@ namespace CESecure.Tests
             after.Load();
             Assert.Null(after.FindVault(dir + @"\a.ces"));
             Assert.Null(after.FindVault(dir + @"\b.ces"));
+
+            // A vault taken out of the history stays out after a restart, and one whose folder is
+            // gone doesn't keep the vaults stored after it from loading. The first is named
+            // without a folder, as Mono turns a folder's backslashes into '/', which registry key
+            // names may not hold.
+            string kept = "cesecure-" + Guid.NewGuid().ToString("N") + ".ces";
+            File.WriteAllBytes(kept, new byte[30]);
+            File.WriteAllBytes(Dir + "/d.ces", new byte[40]);
+            list.RegisterVault(new Vault(dir + @"\0gone\x.ces", -1));
+            list.RegisterVault(new Vault(kept, -1));
+            list.RegisterVault(new Vault(dir + @"\d.ces", -1));
+            list.RemoveVaultHistory(list.FindVault(kept));
+            var restarted = new VaultListDictionary();
+            restarted.Load();
+            File.Delete(kept);
+            Assert.Equal(2, removed.Count);
+            Assert.Null(restarted.FindVault(kept));
+            Assert.Equal(40, restarted.FindVault(dir + @"\d.ces").Size);
         }
     }
 }

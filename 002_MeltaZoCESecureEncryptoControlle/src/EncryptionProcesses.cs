@@ -19,7 +19,7 @@ namespace MeltaZo.CESecure.EncryptoController
     /// </summary>
     public static class EncryptionProcesses
     {
-        private static bool _autoEncryptComplete;
+        private static volatile bool _autoEncryptComplete;
         public static long vMax;
         public static long vProgress;
 
@@ -439,15 +439,15 @@ namespace MeltaZo.CESecure.EncryptoController
             }
 
             _autoEncryptComplete = false;
-            General.Engine.FormatDevice(drive, formatOpt, cryptOptions, credOptions, new EncryptoStatusCallback(AutoEncryptStatusUpdate));
+            FormatResult result = General.Engine.FormatDevice(drive, formatOpt, cryptOptions, credOptions, new EncryptoStatusCallback(AutoEncryptStatusUpdate));
 
-            // Blocks the caller until the status callback reports the last sector; if it never
-            // does, this never returns. The result is always true.
-            while (!_autoEncryptComplete)
+            // A successful format waits until the status callback has reported the last sector;
+            // a failed one returns false at once.
+            while (result == FormatResult.Success && !_autoEncryptComplete)
             {
                 System.Threading.Thread.Sleep(10);
             }
-            return true;
+            return (result == FormatResult.Success);
         }
 
         /// <summary>

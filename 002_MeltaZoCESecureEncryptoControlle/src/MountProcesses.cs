@@ -75,12 +75,12 @@ namespace MeltaZo.CESecure.EncryptoController
                 _mountOptions.VolumeName = Path.GetFileNameWithoutExtension(_vault.Path);
             }
 
-            // The mount result is not checked before relabelling; if the mount failed, the loop
-            // simply finds no matching drive, or an unrelated one using that letter.
+            // Only a successful mount is relabelled, so a drive that already holds the letter
+            // keeps its label.
             MountResult result = Processor.MountVault(_driveLetter[0], _vault.Path, _credential, false, false, _mountOptions);
             // A label can only be written to a writable volume, so read-only mounts keep whatever
             // label they have.
-            if(!_mountOptions.ReadOnly)
+            if(result == MountResult.Success && !_mountOptions.ReadOnly)
             {
                 DriveInfo[] driveInfoArray = DriveInfo.GetDrives();
                 foreach (DriveInfo driveInfo in driveInfoArray)
@@ -131,7 +131,7 @@ namespace MeltaZo.CESecure.EncryptoController
             MountResult result = Processor.MountDevice(_driveLetter[0], _device, _credential, false, false, _mountOptions);
             // Unlike vaults, devices get no default name, so the label is only changed when one
             // was supplied.
-            if(!_mountOptions.ReadOnly && !String.IsNullOrEmpty(_mountOptions.VolumeName))
+            if(result == MountResult.Success && !_mountOptions.ReadOnly && !String.IsNullOrEmpty(_mountOptions.VolumeName))
             {
                 DriveInfo[] driveInfoArray = DriveInfo.GetDrives();
                 foreach(DriveInfo driveInfo in driveInfoArray)

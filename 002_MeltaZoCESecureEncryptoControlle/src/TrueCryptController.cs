@@ -413,7 +413,8 @@ namespace MeltaZo.CESecure.EncryptoController
                                 }
                                 // Only the first associated logical disk supplies the letter.
                                 // Partitions with no logical disk keep the default DriveLetter.
-                                foreach (ManagementBaseObject logicalItem in item.GetRelated("Win32_LogicalDisk"))
+                                using ManagementObjectCollection logicalDisks = item.GetRelated("Win32_LogicalDisk");
+                                foreach (ManagementBaseObject logicalItem in logicalDisks)
                                 {
                                     driveInfo.DriveLetter = (logicalItem["Name"]).ToString();
                                     break;

@@ -58,7 +58,7 @@ namespace MeltaZo.CESecure.EncryptoController
             ParameterCheck.NullParameterCheck(regParent, "regParent");
             try
             {
-                RegistryKey regSub = regParent.CreateSubKey(subkeyName);
+                using RegistryKey regSub = regParent.CreateSubKey(subkeyName);
                 String vaultName = (String)regSub.GetValue("name");
                 String vaultPath = (String)regSub.GetValue("path");
                 String vaultSize = (String)regSub.GetValue("size");

@@ -260,9 +260,14 @@ namespace MeltaZo.CESecure.EncryptoController
             ParameterCheck.NullParameterCheck(remove, "remove");
 
             string keypath = remove.Path.Replace('\\', '@');
-            // Only the in-memory entry is removed; the registry subkey stays and no VaultRemoved
-            // event is raised.
+            // The registry subkey goes with the in-memory entry, so the vault stays removed after
+            // the next Load.
             this.Remove(keypath);
+            OnVaultRemoved(remove);
+            using (RegistryKey prog = Registry.CurrentUser.CreateSubKey(SHARED_APP_REG_USER + @"\" + SHARED_APP_REG_COMPANY + @"\" + SHARED_APP_REG_PROGRAM))
+            {
+                prog.DeleteSubKeyTree(keypath, false);
+            }
         }
 
         /// <summary>
@@ -336,10 +341,9 @@ namespace MeltaZo.CESecure.EncryptoController
         {
             try
             {
-                // These keys are not disposed here, unlike in TrimDeadVaults.
-                RegistryKey user = Registry.CurrentUser.CreateSubKey(SHARED_APP_REG_USER, RegistryKeyPermissionCheck.ReadWriteSubTree);
-                RegistryKey comp = user.CreateSubKey(SHARED_APP_REG_COMPANY, RegistryKeyPermissionCheck.ReadWriteSubTree);
-                RegistryKey prog = comp.CreateSubKey(SHARED_APP_REG_PROGRAM);
+                using RegistryKey user = Registry.CurrentUser.CreateSubKey(SHARED_APP_REG_USER, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                using RegistryKey comp = user.CreateSubKey(SHARED_APP_REG_COMPANY, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                using RegistryKey prog = comp.CreateSubKey(SHARED_APP_REG_PROGRAM);
 
                 string[] subKeys = prog.GetSubKeyNames();
                 foreach (string subKeyName in subKeys)
@@ -359,8 +363,9 @@ namespace MeltaZo.CESecure.EncryptoController
                     // Register a check for this file to be removed
                     string dirPath = Path.GetDirectoryName(item.Path);
                     // One watcher per directory serves every vault stored in it; watchers are only
-                    // ever added and are kept for the life of the instance.
-                    if (!_vaultWatchers.ContainsKey(dirPath))
+                    // ever added and are kept for the life of the instance. A folder that is gone
+                    // gets none, and TrimDeadVaults drops its vaults.
+                    if (!_vaultWatchers.ContainsKey(dirPath) && Directory.Exists(dirPath))
                     {
                         // Setup the file watchers
                         FileSystemWatcher vaultWatcher = new FileSystemWatcher(dirPath);
@@ -457,14 +462,14 @@ namespace MeltaZo.CESecure.EncryptoController
         {
             try
             {
-                RegistryKey user = Registry.CurrentUser.CreateSubKey(SHARED_APP_REG_USER, RegistryKeyPermissionCheck.ReadWriteSubTree);
-                RegistryKey comp = user.CreateSubKey(SHARED_APP_REG_COMPANY, RegistryKeyPermissionCheck.ReadWriteSubTree);
-                RegistryKey prog = comp.CreateSubKey(SHARED_APP_REG_PROGRAM);
+                using RegistryKey user = Registry.CurrentUser.CreateSubKey(SHARED_APP_REG_USER, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                using RegistryKey comp = user.CreateSubKey(SHARED_APP_REG_COMPANY, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                using RegistryKey prog = comp.CreateSubKey(SHARED_APP_REG_PROGRAM);
                 foreach (string key in this.Keys)
                 {
                     VaultHistory item = this[key];
                     // Stale subkeys are not removed here; that is left to TrimDeadVaults.
-                    item.CreateRegKey(prog, key );
+                    item.CreateRegKey(prog, key ).Close();
                 }
             }
             catch (Exception ex)
