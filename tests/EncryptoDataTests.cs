@@ -25,12 +25,12 @@ namespace CESecure.Tests
         }
 
         [Fact]
-        public void EmptyCredentialsAreInvalidAndFinalPasswordIsTheFirst()
+        public void EmptyCredentialsAreInvalidAndFinalPasswordUsesBothOfADual()
         {
             Assert.False(new SingleCredential().IsValid(PasswordPolicy.Instance));
             Assert.False(new SingleCredential(null).IsValid(PasswordPolicy.Instance));
             Assert.Throws<ArgumentNullException>(() => new SingleCredential("abcdef").IsValid(null));
-            Assert.Equal("first1", new DualCredential("first1", "second22").FinalPassword.Value);
+            Assert.NotEqual(new DualCredential("first1", "other222").FinalPassword.Value, new DualCredential("first1", "second22").FinalPassword.Value);
             Assert.Equal("secret", new SingleCredential("secret").FinalPassword.Value);
             var options = new CredentialFormatOptions(new SingleCredential("one"));
             options.AddCredential(new SingleCredential("two"));

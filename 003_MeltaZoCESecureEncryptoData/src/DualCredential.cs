@@ -113,7 +113,7 @@ namespace MeltaZo.CESecure.EncryptoData
                     bob[k] = plan;
                 }
             }
-            u2 = _custodialPassword1.Value;
+            u2 = new String( bob ).TrimEnd( '\0' );
             return u2;
         }
     }
