@@ -57,9 +57,10 @@ namespace CESecure.Tests
     {
         class Page : WizardPageBase
         {
-            public bool Valid = true;
+            public bool Valid = true, Cancellable = true;
             public Page(string title) : base(title) { }
             public override bool CanValidate() { return Valid; }
+            public override bool CanCancel() { return Cancellable; }
         }
 
         class Wizard : WizardHostBase
@@ -113,7 +114,7 @@ namespace CESecure.Tests
         }
 
         [Fact]
-        public void PageThatRefusesToValidateStays()
+        public void PageThatRefusesToValidateOrCancelStays()
         {
             using (var wizard = new Wizard(2))
             {
@@ -121,6 +122,9 @@ namespace CESecure.Tests
                 ((Page)wizard.Pages[0]).Valid = false;
                 wizard.NavigateNext();
                 Assert.Equal(0, wizard.CurrentPage.Index);
+                ((Page)wizard.Pages[0]).Cancellable = false;
+                wizard.Button("btnCancel").PerformClick();
+                Assert.Equal(DialogResult.None, wizard.DialogResult);
                 Assert.Throws<TaldarenException>(() => new Wizard(1).AddPage(wizard.Pages[0]));
             }
         }
@@ -227,16 +231,18 @@ namespace CESecure.Tests
                 Assert.Equal(1, clicks);
                 Assert.Equal(1, changes);
                 button.Release(50, 50);
-                Assert.False(button.Selected);
+                Assert.True(button.Selected);
                 Assert.Equal(1, clicks);
+                Assert.Equal(1, changes);
 
                 button.ButtonStyle = ImageButtonStyle.RadioButton;
+                button.Selected = false;
                 button.Release(5, 5);
                 button.Release(5, 5);
                 Assert.True(button.Selected);
-                Assert.Equal(2, changes);
+                Assert.Equal(3, changes);
                 button.Selected = true;
-                Assert.Equal(2, changes);
+                Assert.Equal(3, changes);
                 Assert.True(button.Layouts > 4);
             }
         }
@@ -318,6 +324,9 @@ namespace CESecure.Tests
                 var fitted = (Bitmap)ExtendedGraphics.CreateAspectProperImage(wide, new Size(40, 40));
                 Assert.Equal(Color.Red.ToArgb(), fitted.GetPixel(20, 20).ToArgb());
                 Assert.Equal(0, fitted.GetPixel(20, 2).A);
+                fitted = (Bitmap)ExtendedGraphics.CreateAspectProperImage(wide, new Size(80, 10));
+                Assert.Equal(Color.Red.ToArgb(), fitted.GetPixel(40, 5).ToArgb());
+                Assert.Equal(0, fitted.GetPixel(5, 5).A);
             }
         }
 
@@ -374,6 +383,11 @@ namespace CESecure.Tests
             }
             Assert.Null(ApplicationSettings.OpenRegistryKey(Registry.CurrentUser, subkey + @"\Absent", false));
             Assert.Throws<ArgumentOutOfRangeException>(() => ApplicationSettings.CreateAndSetRegistryKey(Registry.CurrentUser, "", "a", 1));
+            using (RegistryKey parent = Registry.CurrentUser.CreateSubKey(subkey))
+            {
+                ApplicationSettings.CreateAndSetRegistryKey(parent, "Child", "Size", 7);
+                Assert.Equal(12, ApplicationSettings.GetRegistryValue(parent, "Size", 0));
+            }
             Registry.CurrentUser.DeleteSubKeyTree(subkey);
         }
 
@@ -431,6 +445,8 @@ namespace CESecure.Tests
 
             EventHandler failing = (s, e) => { throw new InvalidOperationException("handler"); };
             Assert.Equal("handler", Assert.Throws<InvalidOperationException>(() => failing.InvokeEvent(this, EventArgs.Empty)).Message);
+            Action<int> mismatched = i => { };
+            Assert.Throws<System.Reflection.TargetParameterCountException>(() => mismatched.InvokeEvent(this, EventArgs.Empty));
         }
     }
 

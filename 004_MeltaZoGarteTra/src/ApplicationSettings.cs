@@ -52,7 +52,6 @@ namespace MeltaZo.GarteTra
             {
                 rk.SetValue(subkeyName, subkeyValue);
                 rk.Close();
-                registryKey.Close();
             }
         }
 
@@ -89,7 +88,6 @@ namespace MeltaZo.GarteTra
                 }
 
                 rk.Close();
-                registryKey.Close();
             }
         }
 
@@ -194,6 +192,9 @@ namespace MeltaZo.GarteTra
                 }
 
                 catch (FormatException)
+                {
+                }
+                catch (OverflowException)
                 {
                 }
             }
@@ -387,6 +388,10 @@ namespace MeltaZo.GarteTra
             {
                 return defaultValue;
             }
+            catch (OverflowException)
+            {
+                return defaultValue;
+            }
         }
 
         /// <summary>
@@ -424,6 +429,10 @@ namespace MeltaZo.GarteTra
                 return defaultValue;
             }
             catch (FormatException)
+            {
+                return defaultValue;
+            }
+            catch (OverflowException)
             {
                 return defaultValue;
             }

@@ -140,7 +140,7 @@ namespace MeltaZo.GarteTra {
                     Win32.ReleaseDC(IntPtr.Zero, desktop);
                 }
                 // Assume 96 DPI
-                if (dpi < 0) {
+                if (dpi <= 0) {
                     dpi = 96;
                 }
                 return dpi;

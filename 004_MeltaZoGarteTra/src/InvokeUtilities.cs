@@ -85,8 +85,10 @@ namespace MeltaZo.GarteTra
             catch (Exception ex)
             {
                     // DynamicInvoke wraps a handler's exception in TargetInvocationException, so
-                    // the inner one is rethrown for the caller; subscribers later in the list are
-                    // not called.
+                    // the inner one is rethrown for the caller, and one without an inner exception
+                    // is rethrown as it is; subscribers later in the list are not called.
+                    if (ex.InnerException == null)
+                        throw;
                     throw ex.InnerException;
             }
         }

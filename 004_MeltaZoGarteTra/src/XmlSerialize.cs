@@ -4,9 +4,11 @@
  * overload without a types array passes null to the fuller overload. Null is the only value that
  * selects the single-type serializer: any non-null array, even an empty one, takes the extra-types
  * constructor. The file methods open, use and close their own streams in finally blocks, so no
- * handle outlives a call, and the class keeps no state between calls.
+ * handle outlives a call. The only state kept between calls is the extra-types serializers, each
+ * built once per root type and types list and then reused.
  */
 using System;
+using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using System.Xml.Schema;
@@ -23,6 +25,25 @@ namespace MeltaZo.GarteTra {
 
 		// Private constructor
 		private XmlSerialize() {}
+
+		// The framework caches no serializer built with extra types, and each one generates an
+		// assembly that is never unloaded, so they are kept here by root type and types list.
+		private static readonly Dictionary<string, XmlSerializer> _extraTypeSerializers = new Dictionary<string, XmlSerializer>();
+
+		private static XmlSerializer GetSerializer(Type type, Type[] types) {
+			StringBuilder key = new StringBuilder(type.AssemblyQualifiedName);
+			foreach (Type extraType in types) {
+				key.Append('|').Append(extraType.AssemblyQualifiedName);
+			}
+			lock (_extraTypeSerializers) {
+				XmlSerializer xmlSerializer;
+				if (!_extraTypeSerializers.TryGetValue(key.ToString(), out xmlSerializer)) {
+					xmlSerializer = new XmlSerializer(type, types);
+					_extraTypeSerializers.Add(key.ToString(), xmlSerializer);
+				}
+				return xmlSerializer;
+			}
+		}
 
 		/// <summary>
 		/// Serialize - serializes a dataGraph to an XML file
@@ -65,7 +86,7 @@ namespace MeltaZo.GarteTra {
 					// types lists the extra types the serializer may meet inside the graph, such
 					// as subclasses stored in base-typed fields; without them those members cannot
 					// be serialized.
-					xmlSerializer = new XmlSerializer(dataGraph.GetType(), types);
+					xmlSerializer = GetSerializer(dataGraph.GetType(), types);
 				}
 
 				// Create an stream safe file - ie handle the opening/closing of the file (for writing)
@@ -142,7 +163,7 @@ namespace MeltaZo.GarteTra {
 					xmlSerializer = new XmlSerializer(type);
 				}
 				else {
-					xmlSerializer = new XmlSerializer(type, types);
+					xmlSerializer = GetSerializer(type, types);
 				}
 				// Deserialize the reader into the dataGraph
 				dataGraph = xmlSerializer.Deserialize(streamReader);
@@ -222,7 +243,7 @@ namespace MeltaZo.GarteTra {
                     xmlSerializer = new XmlSerializer(dataGraph.GetType());
                 }
                 else {
-                    xmlSerializer = new XmlSerializer(dataGraph.GetType(), types);
+                    xmlSerializer = GetSerializer(dataGraph.GetType(), types);
                 }
                 // Create an writer
                 stringWriter = new StringWriter(builder, System.Globalization.CultureInfo.CurrentUICulture);
@@ -287,7 +308,7 @@ namespace MeltaZo.GarteTra {
                     xmlSerializer = new XmlSerializer(type);
                 }
                 else {
-                    xmlSerializer = new XmlSerializer(type, types);
+                    xmlSerializer = GetSerializer(type, types);
                 }
                 // Deserialize the reader into the dataGraph
                 dataGraph = xmlSerializer.Deserialize(stringReader);

@@ -127,6 +127,8 @@ namespace MeltaZo.GarteTra.Controls
         {
             if (disposing && components != null)
                 components.Dispose();
+            if (disposing)
+                _trimFormat.Dispose();
             base.Dispose(disposing);
         }
 

@@ -162,18 +162,19 @@ namespace MeltaZo.GarteTra.Controls
 
             bool prevState = m_selected;
 
-            // Non-radio styles always toggle, even when released outside. A radio button only
-            // turns on, and only when released inside, so a selected radio stays selected:
-            // unselected and released inside gives true, and a second release leaves it true.
-            if (m_buttonStyle != ImageButtonStyle.RadioButton || (!m_selected && m_entered))
+            // Only a release inside changes the state, so dragging off cancels the press.
+            // Non-radio styles toggle. A radio button only turns on, so a selected radio stays
+            // selected: unselected and released inside gives true, and a second release leaves it
+            // true.
+            if (m_entered && (m_buttonStyle != ImageButtonStyle.RadioButton || !m_selected))
                 m_selected = !m_selected;
 
             RefreshLayout();
             base.OnMouseUp(e);
 
-            // CheckBox raises CheckedChanged on any release inside the control. RadioButton raises
-            // it only if the state flipped. Other styles toggle m_selected here without raising
-            // the event.
+            // CheckBox raises CheckedChanged on any release inside the control, which is when it
+            // toggles. RadioButton raises it only if the state flipped. Other styles toggle
+            // m_selected here without raising the event.
             EventHandler handler = CheckedChanged;
             if (m_buttonStyle == ImageButtonStyle.CheckBox)
             {

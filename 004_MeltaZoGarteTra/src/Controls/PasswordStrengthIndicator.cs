@@ -62,7 +62,9 @@ namespace MeltaZo.GarteTra.Controls
             // set the bounding rectangle using the client area
             Rectangle boundaryRect = new Rectangle(0, 0, this.Width - 1, this.Height - 1);
             
-            // create the rounded rectangle path (for a given bounding rectangle and path)
+            // create the rounded rectangle path (for a given bounding rectangle and path), freeing
+            // the one from the last paint
+            roundedBorderPath.Dispose();
             roundedBorderPath = MeltaZo.GarteTra.Drawing.ExtendedGraphics.GetRoundedRect(boundaryRect, 5);
 
             // Set the smoothing mode to antialias the shapes. This will smooth out the
@@ -122,7 +124,7 @@ namespace MeltaZo.GarteTra.Controls
             e.Graphics.DrawPath(SystemPens.ControlDark, roundedBorderPath);
 
             // create a string format specifier to format our text
-            StringFormat sf = new StringFormat();
+            using StringFormat sf = new StringFormat();
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Center;
 
@@ -136,6 +138,10 @@ namespace MeltaZo.GarteTra.Controls
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                roundedBorderPath.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -619,6 +619,10 @@ namespace MeltaZo.GarteTra.Controls
 				return;
 			}
 
+			// The button has already copied its DialogResult to the form; clearing it keeps a modal
+			// wizard open when the cancel is vetoed or turned into navigation.
+			DialogResult = DialogResult.None;
+
 			// Both the host and the current page can veto a cancel; if either returns false, the
 			// wizard stays where it is.
 			if ( OnCanceling() == false )

@@ -60,7 +60,7 @@ namespace MeltaZo.GarteTra.Controls
 		/// <summary>
 		/// Sets/gets the title of this wizard page
 		/// </summary>
-		[DefaultValue("Untitled")]
+		[DefaultValue("")]
 		[Browsable(true)]
 		public string Title
 		{

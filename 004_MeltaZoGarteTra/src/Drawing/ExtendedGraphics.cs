@@ -103,7 +103,7 @@ namespace MeltaZo.GarteTra.Drawing
             // A new path is built on every call from the current arguments, so nothing is shared
             // between calls.
             RectangleF rectangle = new RectangleF(left, top, width, height);
-            GraphicsPath graphicsPath = GetRoundedRect(rectangle, radius);
+            using GraphicsPath graphicsPath = GetRoundedRect(rectangle, radius);
             graphics.FillPath(brush, graphicsPath);            
         }
 
@@ -174,7 +174,7 @@ namespace MeltaZo.GarteTra.Drawing
             // Builds the same outline path used by the fill overloads, so the drawn border follows
             // the filled shape exactly.
             RectangleF rectangle = new RectangleF(left, top, width, height);
-            GraphicsPath graphicsPath = GetRoundedRect(rectangle, radius);
+            using GraphicsPath graphicsPath = GetRoundedRect(rectangle, radius);
             graphics.DrawPath(pen, graphicsPath);
             
         }
@@ -359,7 +359,7 @@ namespace MeltaZo.GarteTra.Drawing
                 return null;
             }
 
-            Graphics g = Graphics.FromImage(drawBitmap);
+            using Graphics g = Graphics.FromImage(drawBitmap);
             if (g == null)
             {
                 return null;
@@ -435,7 +435,8 @@ namespace MeltaZo.GarteTra.Drawing
                     return;
                 }
                 // draw lines
-                canvas.DrawLines(new Pen(Color.FromKnownColor(firstColorKnown)), topLeft);
+                using Pen firstPen = new Pen(Color.FromKnownColor(firstColorKnown));
+                canvas.DrawLines(firstPen, topLeft);
 
                 PointF[] bottomRight = new PointF[] { 
                 new PointF (rectangle.Right - 1 - z, rectangle.Top + 1 + z),
@@ -444,7 +445,8 @@ namespace MeltaZo.GarteTra.Drawing
                 // The bottom-right polyline begins one pixel below the top-left one's start and
                 // ends one pixel right of its end, so the two colours meet without overlapping at
                 // the corners.
-                canvas.DrawLines(new Pen(Color.FromKnownColor(secondColorKnown)), bottomRight);
+                using Pen secondPen = new Pen(Color.FromKnownColor(secondColorKnown));
+                canvas.DrawLines(secondPen, bottomRight);
             }
         }
 
@@ -491,13 +493,15 @@ namespace MeltaZo.GarteTra.Drawing
                 firstColorKnown = KnownColor.ControlDarkDark;
                 secondColorKnown = KnownColor.ControlDarkDark;
 
-                canvas.DrawLines(new Pen(Color.FromKnownColor(firstColorKnown)), topLeft);
+                using Pen firstPen = new Pen(Color.FromKnownColor(firstColorKnown));
+                canvas.DrawLines(firstPen, topLeft);
 
                 PointF[] bottomRight = new PointF[] { 
                 new PointF (rectangle.Right - 1 - z, rectangle.Top + 1 + z),
                 new PointF (rectangle.Right - 1 - z, rectangle.Bottom - 1 - z),
                 new PointF (rectangle.Left + 1 + z, rectangle.Bottom - 1 - z)};
-                canvas.DrawLines(new Pen(Color.FromKnownColor(secondColorKnown)), bottomRight);
+                using Pen secondPen = new Pen(Color.FromKnownColor(secondColorKnown));
+                canvas.DrawLines(secondPen, bottomRight);
             }
         }
 
@@ -506,10 +510,11 @@ namespace MeltaZo.GarteTra.Drawing
             int width, height;
             Rectangle destinationPosition = new Rectangle();
 
-            // The longer side of the source is stretched to match the target, and the other side
-            // follows the source ratio; a square source takes the else branch and fills the target
-            // height.
-            if (image.Width > image.Height)
+            // The side of the source that is longer relative to the target is stretched to match
+            // it, and the other side follows the source ratio, so the image fits inside the
+            // target; a source of the target's proportions takes the else branch and fills the
+            // target height.
+            if ((long)image.Width * targetSize.Height > (long)image.Height * targetSize.Width)
             {
                 // keep x dimension constant, shrink y according to aspect ratio
                 float ratio = (float)image.Height / (float)image.Width;
@@ -568,7 +573,7 @@ namespace MeltaZo.GarteTra.Drawing
         /// <returns>The icon if it exists, null otherwise.</returns>
         public static Icon ExtractAssociatedIcon(string file)
         {
-            StringBuilder path = new StringBuilder (file);
+            StringBuilder path = new StringBuilder (file, 260);
             int index;
             // The path goes in as a StringBuilder because the native call can write back into the
             // buffer, and index receives the icon's position in whatever file the icon came from.
@@ -593,9 +598,9 @@ namespace MeltaZo.GarteTra.Drawing
         public static string ExtractAssociatedIcon(string extension, out int index)
         {
             // Builds a file name from the prefix and the extension so the lookup is driven by the
-            // extension alone; the 256-character capacity leaves room for the call to write a
+            // extension alone; the MAX_PATH (260) capacity leaves room for the call to write a
             // longer path back into the buffer.
-            StringBuilder path = new StringBuilder("Abc" + extension, 256);
+            StringBuilder path = new StringBuilder("Abc" + extension, 260);
             IntPtr iconHandle = Shell32.ExtractAssociatedIcon(IntPtr.Zero, path, out index);
             if (iconHandle == IntPtr.Zero)
             {

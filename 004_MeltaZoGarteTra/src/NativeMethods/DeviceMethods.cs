@@ -106,7 +106,7 @@ namespace MeltaZo.GarteTra.NativeMethods {
 			public IntPtr dbch_handle;
 			public IntPtr dbch_hdevnotify;
 			public Guid dbch_eventguid;
-			public long dbch_nameoffset;
+			public int dbch_nameoffset;
 			public byte dbch_data;
 			public byte dbch_data1;
 		}
