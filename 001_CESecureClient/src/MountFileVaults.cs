@@ -124,16 +124,19 @@ namespace CESecureClient
             List<string> comps = new List<string>();
             string returnDriveLetter = "W";
             comps.AddRange(Directory.GetLogicalDrives());
-            ManagementObjectSearcher searcher;
             try
             {
-                searcher = new ManagementObjectSearcher("SELECT * FROM Win32_NetworkConnection");
-                foreach (ManagementObject drive in searcher.Get())
+                using ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_NetworkConnection");
+                using ManagementObjectCollection connections = searcher.Get();
+                foreach (ManagementObject drive in connections)
                 {
-                    // A LocalName such as "Z:" is cut to its first character. The list is
-                    // re-sorted only when a network connection exists; otherwise entries keep the
-                    // order GetLogicalDrives gives.
-                    comps.Add(Convert.ToString(drive["LocalName"]).Remove(1));
+                    // A LocalName such as "Z:" is cut to its first character; a connection with no
+                    // mapped letter has an empty one and adds nothing. The list is re-sorted only
+                    // when a network connection exists; otherwise entries keep the order
+                    // GetLogicalDrives gives.
+                    string localName = Convert.ToString(drive["LocalName"]);
+                    if (localName.Length > 0)
+                        comps.Add(localName.Remove(1));
                     comps.Sort();
                 }
             }
