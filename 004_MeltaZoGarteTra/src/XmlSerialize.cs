@@ -35,11 +35,12 @@ namespace MeltaZo.GarteTra {
 			foreach (Type extraType in types) {
 				key.Append('|').Append(extraType.AssemblyQualifiedName);
 			}
+			string cacheKey = key.ToString();
 			lock (_extraTypeSerializers) {
 				XmlSerializer xmlSerializer;
-				if (!_extraTypeSerializers.TryGetValue(key.ToString(), out xmlSerializer)) {
+				if (!_extraTypeSerializers.TryGetValue(cacheKey, out xmlSerializer)) {
 					xmlSerializer = new XmlSerializer(type, types);
-					_extraTypeSerializers.Add(key.ToString(), xmlSerializer);
+					_extraTypeSerializers.Add(cacheKey, xmlSerializer);
 				}
 				return xmlSerializer;
 			}
