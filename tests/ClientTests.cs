@@ -90,8 +90,8 @@ namespace CESecure.Tests
                 Find<CheckBox>(form, "chkReadOnly").Checked = false;
                 Find<NumericUpDown>(form, "numIdleTimeOut").Value = 1;
                 Find<CheckBox>(form, "chkLockOnIdle").Checked = true;
-                Assert.True(VaultOptions.lockOnIdle);
-                Assert.Equal(1, VaultOptions.idleTimeOut);
+                Assert.True(VaultOptions.LockOnIdle);
+                Assert.Equal(1, VaultOptions.IdleTimeOut);
                 var clock = Stopwatch.StartNew();
                 while (General.Engine.GetMountedDrives().Count > 0 && clock.ElapsedMilliseconds < 15000)
                 {
@@ -101,7 +101,7 @@ namespace CESecure.Tests
                 Assert.Empty(General.Engine.GetMountedDrives());
                 Find<CheckBox>(form, "chkLockOnIdle").Checked = false;
                 Find<NumericUpDown>(form, "numIdleTimeOut").Value = 20;
-                Assert.False(VaultOptions.openAsReadOnly);
+                Assert.False(VaultOptions.OpenAsReadOnly);
             }
         }
 

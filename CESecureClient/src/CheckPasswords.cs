@@ -45,13 +45,13 @@ namespace CESecureClient
             int letters = 99;
             int nums = 99;
             int caps = 99;
-            int errno = 0;
+            int classCount = 0;
             for (byte i = 97; i <= 122; i++)
             {
                 letters = userPassWord.LastIndexOf(Convert.ToChar(i));
                 if (letters != -1) //  got one!!
                 {
-                    errno = 1;
+                    classCount = 1;
                     break;
                 }
             }
@@ -61,7 +61,7 @@ namespace CESecureClient
                 caps = userPassWord.LastIndexOf(Convert.ToChar(i));
                 if (caps != -1) //  got one!!
                 {
-                    errno = errno + 1;
+                    classCount = classCount + 1;
                     break;
                 }
             }
@@ -71,12 +71,12 @@ namespace CESecureClient
                 nums = userPassWord.LastIndexOf(Convert.ToChar(i));
                 if (nums != -1) //  got one!!
                 {
-                    errno += 1;
+                    classCount += 1;
                     break;
                 }
             }
 
-            if (errno == 3)
+            if (classCount == 3)
             {
                 return "pass";
             }
@@ -88,66 +88,62 @@ namespace CESecureClient
                 // 91–96 and 123–126 each count separately, so two symbols from different ranges
                 // add two. For "abcdefg!@", lowercase gives 1, '!' gives 2, '@' gives 3, and the
                 // check after that range passes.
-                byte spec1 = i;
-                int spec1C = userPassWord.LastIndexOf(Convert.ToChar(spec1));
-                if (spec1C != -1) //  got one!!
+                int symbol = userPassWord.LastIndexOf(Convert.ToChar(i));
+                if (symbol != -1) //  got one!!
                 {
-                    errno += 1;
+                    classCount += 1;
                     break;
                 }
             }
 
-            if (errno == 3)
+            if (classCount == 3)
             {
                 return "pass";
             }
 
             for (byte i = 58; i <= 64; i++)
             {
-                byte spec1 = i;
-                int spec1C = userPassWord.LastIndexOf(Convert.ToChar(spec1));
-                if (spec1C != -1) //  got one!!
+                int symbol = userPassWord.LastIndexOf(Convert.ToChar(i));
+                if (symbol != -1) //  got one!!
                 {
-                    errno += 1;
+                    classCount += 1;
                     break;
                 }
             }
 
-            if (errno == 3)
+            if (classCount == 3)
             {
                 return "pass";
             }
 
             for (byte i = 91; i <= 96; i++)
             {
-                byte spec1 = i;
-                int spec1C = userPassWord.LastIndexOf(Convert.ToChar(spec1));
-                if (spec1C != -1) //  got one!!
+                int symbol = userPassWord.LastIndexOf(Convert.ToChar(i));
+                if (symbol != -1) //  got one!!
                 {
-                    errno += 1;
+                    classCount += 1;
                     break;
                 }
             }
 
-            if (errno == 3)
+            if (classCount == 3)
             {
                 return "pass";
             }
 
             for (byte i = 123; i <= 126; i++)
             {
-                byte spec1 = i;
-                int spec1C = userPassWord.LastIndexOf(Convert.ToChar(spec1));
-                if (spec1C != -1) //  got one!!
+                int symbol = userPassWord.LastIndexOf(Convert.ToChar(i));
+                if (symbol != -1) //  got one!!
                 {
-                    errno += 1;
+                    classCount += 1;
                     break;
                 }
             }
 
-            // errno is at most 2 before the first symbol range and each range adds one, so this
+            // classCount is at most 2 before the first symbol range and each range adds one, so this
             // test equals the earlier == 3 tests; non-ASCII characters never count.
-            if (errno > 2)
+            if (classCount > 2)
             {
                 return "pass";
             }

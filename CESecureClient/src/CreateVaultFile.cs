@@ -11,36 +11,33 @@ namespace CESecureClient
 {
     class CreateVaultFile
     {
-        private FormatStatus nuVill = new FormatStatus();
+        private FormatStatus formatStatus = new FormatStatus();
 
-        public string FormatCE(string fPath, string fPassPhrase, string vName)
+        public string FormatCE(string fPath, string fPassPhrase, string volumeName)
         {
             EncryptoVault bucket = new EncryptoVault { EncryptionAlgorithm = EncryptionAlgorithm.Aes256, HashAlgorithm = HashAlgorithm.Ripemd160 };
-            Vault nuVault = new Vault();
-            // 146800640 is 140 × 1024 × 1024 bytes. The size actually given to CreateVault is
-            // fSize1 below, which holds the same value.
-            long fSize = System.Convert.ToInt64(146800640); //  140MB
-            nuVault.Size = fSize;
-            nuVault.Path = fPath;
+            Vault vault = new Vault();
+            // 146800640 is 140 × 1024 × 1024 bytes.
+            long fSize = 146800640; //  140MB
+            vault.Size = fSize;
+            vault.Path = fPath;
             Application.DoEvents();
-            new SingleCredential(fPassPhrase);
             Application.DoEvents();
             try
             {
-                nuVill.FStat = 0;
-                nuVill.IsFormatting = true;
-                long fSize1 = System.Convert.ToInt64(146800640); //  140MB
+                formatStatus.FStat = 0;
+                formatStatus.IsFormatting = true;
                 // The vault is formatted as exFAT. A false return gives "fail", while an exception
                 // is shown in a message box and then reported as "system fail".
-                if (VaultController.CreateVault(fPassPhrase, fPath, fSize1, vName, DriveFormat.ExFat))
+                if (VaultController.CreateVault(fPassPhrase, fPath, fSize, volumeName, DriveFormat.ExFat))
                 {
                     return "passed";
                 }
                 return "fail";
             }
-            catch (Exception ax)
+            catch (Exception ex)
             {
-                MessageBox.Show("System Failure : " + ax.Message, "Create Vault Procedure");
+                MessageBox.Show("System Failure : " + ex.Message, "Create Vault Procedure");
             }
 
             return "system fail";

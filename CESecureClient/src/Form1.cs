@@ -20,12 +20,12 @@ namespace CESecureClient
             {
                 Shown += (sender, e) => Close();
             }
-            chkExplorer.Checked = VaultOptions.launchFileExplorer;
-            chkReadOnly.Checked = VaultOptions.openAsReadOnly;
-            chkRemovable.Checked = VaultOptions.openAsRemovable;
-            chkLockOnExit.Checked = VaultOptions.lockOnExit;
-            chkLockOnIdle.Checked = VaultOptions.lockOnIdle;
-            numIdleTimeOut.Value = VaultOptions.idleTimeOut;
+            chkExplorer.Checked = VaultOptions.LaunchFileExplorer;
+            chkReadOnly.Checked = VaultOptions.OpenAsReadOnly;
+            chkRemovable.Checked = VaultOptions.OpenAsRemovable;
+            chkLockOnExit.Checked = VaultOptions.LockOnExit;
+            chkLockOnIdle.Checked = VaultOptions.LockOnIdle;
+            numIdleTimeOut.Value = VaultOptions.IdleTimeOut;
         }
 
         private void btnCreate_Click(object sender, EventArgs e)
@@ -45,18 +45,18 @@ namespace CESecureClient
 
         private void Options_Changed(object sender, EventArgs e)
         {
-            if (sender == chkExplorer) VaultOptions.launchFileExplorer = chkExplorer.Checked;
-            if (sender == chkReadOnly) VaultOptions.openAsReadOnly = chkReadOnly.Checked;
-            if (sender == chkRemovable) VaultOptions.openAsRemovable = chkRemovable.Checked;
-            if (sender == chkLockOnExit) VaultOptions.lockOnExit = chkLockOnExit.Checked;
-            if (sender == chkLockOnIdle) VaultOptions.lockOnIdle = chkLockOnIdle.Checked;
-            if (sender == numIdleTimeOut) VaultOptions.idleTimeOut = (int)numIdleTimeOut.Value;
-            idleTimer.Enabled = VaultOptions.lockOnIdle;
+            if (sender == chkExplorer) VaultOptions.LaunchFileExplorer = chkExplorer.Checked;
+            if (sender == chkReadOnly) VaultOptions.OpenAsReadOnly = chkReadOnly.Checked;
+            if (sender == chkRemovable) VaultOptions.OpenAsRemovable = chkRemovable.Checked;
+            if (sender == chkLockOnExit) VaultOptions.LockOnExit = chkLockOnExit.Checked;
+            if (sender == chkLockOnIdle) VaultOptions.LockOnIdle = chkLockOnIdle.Checked;
+            if (sender == numIdleTimeOut) VaultOptions.IdleTimeOut = (int)numIdleTimeOut.Value;
+            idleTimer.Enabled = VaultOptions.LockOnIdle;
         }
 
         private void idleTimer_Tick(object sender, EventArgs e)
         {
-            Processor.DismountIdleVolumes(VaultOptions.idleTimeOut);
+            Processor.DismountIdleVolumes(VaultOptions.IdleTimeOut);
         }
     }
 }

@@ -1,7 +1,7 @@
 /*
  * Unlocks an existing vault file as a drive and reports the outcome as a display string. FileMount
  * sizes a Vault from the file on disk and builds mount options from the static VaultOptions
- * settings. It picks a letter with nextAvailabledrive, dismounts idle volumes, then hands
+ * settings. It picks a letter with NextAvailableDrive, dismounts idle volumes, then hands
  * everything to the engine and maps its MountResult to a message. Failures come back as messages,
  * never as exceptions.
  */
@@ -20,9 +20,8 @@ namespace CESecureClient
     {
         public string FileMount(string fPath, string fPassPhrase) {
             string statusStr = string.Empty;
-            Vault nuVault = new Vault();
+            Vault vault = new Vault();
             string driveLetter = string.Empty;
-            string fPath1 = fPath;
             long fSize = 0;
 
             try {
@@ -30,16 +29,16 @@ namespace CESecureClient
                 // Reading Length throws when the file is missing or unreadable, which ends the
                 // call with the "Error: Vault not Found" message; otherwise the file length
                 // becomes the vault size.
-                FileInfo testg = new FileInfo(fPath1);
-                fSize = testg.Length;
+                FileInfo vaultFile = new FileInfo(fPath);
+                fSize = vaultFile.Length;
             } catch (Exception ex) {
                 return "Error: Vault not Found : " + ex.Message;
             }
 
             try
             {
-                nuVault.Path = fPath1;
-                nuVault.Size = fSize;
+                vault.Path = fPath;
+                vault.Size = fSize;
 
             }
             catch (Exception ex)
@@ -51,29 +50,28 @@ namespace CESecureClient
             MountOptionsManaged mountOptions = new MountOptionsManaged();
             // The same letter goes into the options and is the first MountVault argument, so both
             // agree; it is "W" whenever the network-drive query fails.
-            driveLetter = nextAvailabledrive();
-            string xletter1 = driveLetter;
-            mountOptions.DriveLetter = xletter1;
-            mountOptions.OpenExplorerWindows = VaultOptions.launchFileExplorer;
-            mountOptions.ReadOnly = VaultOptions.openAsReadOnly;
-            mountOptions.Removable = VaultOptions.openAsRemovable;
+            driveLetter = NextAvailableDrive();
+            mountOptions.DriveLetter = driveLetter;
+            mountOptions.OpenExplorerWindows = VaultOptions.LaunchFileExplorer;
+            mountOptions.ReadOnly = VaultOptions.OpenAsReadOnly;
+            mountOptions.Removable = VaultOptions.OpenAsRemovable;
             mountOptions.VolumeName = "Encrypted";
 
              // dismount any idle volumes
-            Processor.DismountIdleVolumes(VaultOptions.idleTimeOut);
+            Processor.DismountIdleVolumes(VaultOptions.IdleTimeOut);
 
             // Mount it and hve it the drive letter and vault obects and options
-            MountData mData = new MountData();
-            // Volumes idle longer than VaultOptions.idleTimeOut have just been dismounted; the
+            MountData mountData = new MountData();
+            // Volumes idle longer than VaultOptions.IdleTimeOut have just been dismounted; the
             // passphrase is wrapped in a SingleCredential for the engine.
-            mData.MountCredential = new SingleCredential(fPassPhrase);
-            mData.MountOptions.VolumeName = "Encrypted";
+            mountData.MountCredential = new SingleCredential(fPassPhrase);
+            mountData.MountOptions.VolumeName = "Encrypted";
 
             
-             // use the nuVault as the vault object.
+             // mount the vault object.
             try
             {
-                MountResult result = EncryptoController.General.Engine.MountVault(xletter1, nuVault, mountOptions, mData.MountCredential);              
+                MountResult result = EncryptoController.General.Engine.MountVault(driveLetter, vault, mountOptions, mountData.MountCredential);              
                 // Both success codes return the drive message at once. Credential problems,
                 // including BadAlgorithmId and KeyInitializationPending, read as an invalid
                 // password, and anything unlisted gives the generic mount failure.
@@ -119,11 +117,11 @@ namespace CESecureClient
             }
         }
 
-        private string nextAvailabledrive() {
-            int j = 72;
-            List<string> comps = new List<string>();
+        private string NextAvailableDrive() {
+            int letter = 72;
+            List<string> usedDrives = new List<string>();
             string returnDriveLetter = "W";
-            comps.AddRange(Directory.GetLogicalDrives());
+            usedDrives.AddRange(Directory.GetLogicalDrives());
             try
             {
                 using ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_NetworkConnection");
@@ -136,21 +134,21 @@ namespace CESecureClient
                     // GetLogicalDrives gives.
                     string localName = Convert.ToString(drive["LocalName"]);
                     if (localName.Length > 0)
-                        comps.Add(localName.Remove(1));
-                    comps.Sort();
+                        usedDrives.Add(localName.Remove(1));
+                    usedDrives.Sort();
                 }
             }
             catch
             {
             return returnDriveLetter; }    
-            foreach (string n in comps) {
-                if (n.Contains(Convert.ToString(Convert.ToChar(Convert.ToInt32(j))))) {
-                    j += 1;
+            foreach (string drive in usedDrives) {
+                if (drive.Contains(Convert.ToString(Convert.ToChar(letter)))) {
+                    letter += 1;
                 }
             }
 
             // Found the first available drive letter!!
-            returnDriveLetter = Convert.ToString(Convert.ToChar(Convert.ToInt32(j)));
+            returnDriveLetter = Convert.ToString(Convert.ToChar(letter));
             return returnDriveLetter;
         }
     }

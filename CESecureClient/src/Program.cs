@@ -20,7 +20,7 @@ namespace CESecureClient
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new Form1(args));
             // Application.Run blocks until the main form closes, so this runs only at exit.
-            if (VaultOptions.lockOnExit)
+            if (VaultOptions.LockOnExit)
                 Processor.ForceDismountAll();
         }
     }

@@ -6,55 +6,55 @@ namespace CESecureClient
 {
     class VaultOptions
     {
-        private static bool LaunchFileExplorer = false;
-        private static bool OpenasReadOnly = false;
-        private static bool OpenasRemovable = false;
+        private static bool _launchFileExplorer = false;
+        private static bool _openAsReadOnly = false;
+        private static bool _openAsRemovable = false;
         /// <summary>
         /// Read by Program after the main form closes to decide whether to force every drive to
         /// dismount.
         /// </summary>
-        private static bool LockonExit = false;
-        private static bool LockOnIdle = false;
+        private static bool _lockOnExit = false;
+        private static bool _lockOnIdle = false;
         /// <summary>
         /// Passed as the idle timeout to Processor.DismountIdleVolumes before each mount; the unit
         /// is whatever that call expects.
         /// </summary>
-        private static int IdleTimeOut = 20;
+        private static int _idleTimeOut = 20;
 
-        public static bool launchFileExplorer
+        public static bool LaunchFileExplorer
         {
-            get => LaunchFileExplorer;
-            set => LaunchFileExplorer = value;
+            get => _launchFileExplorer;
+            set => _launchFileExplorer = value;
         }
 
-        public static bool openAsReadOnly
+        public static bool OpenAsReadOnly
         {
-            get => OpenasReadOnly;
-            set => OpenasReadOnly = value;
+            get => _openAsReadOnly;
+            set => _openAsReadOnly = value;
         }
 
-        public static bool openAsRemovable
+        public static bool OpenAsRemovable
         {
-            get => OpenasRemovable;
-            set => OpenasRemovable = value;
+            get => _openAsRemovable;
+            set => _openAsRemovable = value;
         }
 
-        public static bool lockOnExit
+        public static bool LockOnExit
         {
-            get => LockonExit;
-            set => LockonExit = value;
+            get => _lockOnExit;
+            set => _lockOnExit = value;
         }
 
-        public static bool lockOnIdle
+        public static bool LockOnIdle
         {
-            get => LockOnIdle;
-            set => LockOnIdle = value;
+            get => _lockOnIdle;
+            set => _lockOnIdle = value;
         }
 
-        public static int idleTimeOut
+        public static int IdleTimeOut
         {
-            get => IdleTimeOut;
-            set => IdleTimeOut = value;
+            get => _idleTimeOut;
+            set => _idleTimeOut = value;
         }
     }
 }
