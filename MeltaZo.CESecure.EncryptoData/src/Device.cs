@@ -16,7 +16,7 @@ namespace MeltaZo.CESecure.EncryptoData
 
         public bool IsValid()
         {
-            return ( ! ( _driveData == null ) );
+            return _driveData != null;
         }
 
         public AvailableDrive DriveData

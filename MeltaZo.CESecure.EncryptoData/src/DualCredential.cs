@@ -74,22 +74,19 @@ namespace MeltaZo.CESecure.EncryptoData
         {
             get
             {
-                Password finalPass = new Password( GenerateCombinedPassword() );
-                return finalPass;
+                return new Password( GenerateCombinedPassword() );
             }
         }
 
         private string GenerateCombinedPassword()
         {
             // get me a 512 length string for working with later
-            string u2;
-            char[] bob = new char[512];
+            char[] combined = new char[512];
             int i;
-            for ( i = 0; i < bob.Length; i++ )
+            for ( i = 0; i < combined.Length; i++ )
             {
-                bob[i] = '\0';
+                combined[i] = '\0';
             }
-            u2 = String.Empty;
             string p1 = _custodialPassword1.Value;
             string p2 = _custodialPassword2.Value;
 
@@ -99,8 +96,7 @@ namespace MeltaZo.CESecure.EncryptoData
                 {
                     char a = p1[j];
                     char b = p2[j];
-                    char plan = ( char )( ( a + b ) % 25 + 65 );
-                    bob[j] = plan;
+                    combined[j] = ( char )( ( a + b ) % 25 + 65 );
                 }
             }
             else
@@ -109,12 +105,10 @@ namespace MeltaZo.CESecure.EncryptoData
                 {
                     char a = p1[k];
                     char b = p2[k];
-                    char plan = ( char )( ( a + b ) % 25 + 65 );
-                    bob[k] = plan;
+                    combined[k] = ( char )( ( a + b ) % 25 + 65 );
                 }
             }
-            u2 = new String( bob ).TrimEnd( '\0' );
-            return u2;
+            return new String( combined ).TrimEnd( '\0' );
         }
     }
 }
