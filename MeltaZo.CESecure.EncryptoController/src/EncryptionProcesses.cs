@@ -200,13 +200,13 @@ namespace MeltaZo.CESecure.EncryptoController
         {
             // Only the first character of each letter is compared, so "e" and "E:" both match E;
             // an empty string throws.
-            string drivel = driveLetter.ToUpper(CultureInfo.InvariantCulture);
+            string upperLetter = driveLetter.ToUpper(CultureInfo.InvariantCulture);
             List<AvailableDrive> drives = General.Engine.GetEncryptableDrives();
             foreach (AvailableDrive drive in drives)
             {
                 if (drive.DriveName != null &&
                         drive.DriveLetter != null &&
-                        drive.DriveLetter.ToUpper(CultureInfo.InvariantCulture)[0] == drivel[0])
+                        drive.DriveLetter.ToUpper(CultureInfo.InvariantCulture)[0] == upperLetter[0])
                 {
                     return drive;
                 }

@@ -366,22 +366,21 @@ namespace MeltaZo.CESecure.EncryptoController
         public static List<AvailableDrive> GetWmiAvailableFixedDisks()
         {
             DateTime time = DateTime.Now;
-            List<AvailableDrive> _driveList = null;
+            List<AvailableDrive> driveList = new List<AvailableDrive>();
             AvailableDrive driveInfo = null;
-            _driveList = new List<AvailableDrive>();
 
-            using (ManagementClass diskParts = new ManagementClass("Win32_DiskDrive"))
-            using (ManagementObjectCollection collection = diskParts.GetInstances())
+            using (ManagementClass diskDrives = new ManagementClass("Win32_DiskDrive"))
+            using (ManagementObjectCollection collection = diskDrives.GetInstances())
             {
                 try
                 {
-                    foreach (ManagementObject partition in collection)
+                    foreach (ManagementObject disk in collection)
                     {
-                        ManagementObjectCollection moc2 = partition.GetRelated("Win32_DiskPartition");
+                        ManagementObjectCollection partitions = disk.GetRelated("Win32_DiskPartition");
 
-                        using (moc2)
+                        using (partitions)
                         {
-                            foreach (ManagementObject item in moc2)
+                            foreach (ManagementObject item in partitions)
                             {
                                 driveInfo = new AvailableDrive();
                                 driveInfo.DeviceSize = Convert.ToInt64(item["Size"], CultureInfo.InvariantCulture);
@@ -416,10 +415,10 @@ namespace MeltaZo.CESecure.EncryptoController
                                 using ManagementObjectCollection logicalDisks = item.GetRelated("Win32_LogicalDisk");
                                 foreach (ManagementBaseObject logicalItem in logicalDisks)
                                 {
-                                    driveInfo.DriveLetter = (logicalItem["Name"]).ToString();
+                                    driveInfo.DriveLetter = logicalItem["Name"].ToString();
                                     break;
                                 }
-                                _driveList.Add(driveInfo);
+                                driveList.Add(driveInfo);
                             }
                         }
                     }
@@ -433,7 +432,7 @@ namespace MeltaZo.CESecure.EncryptoController
             TimeSpan duration = DateTime.Now.Subtract(time);
             Logger.Verbose("TCController::GetWmiAvailableFixedDisks() - scan took {0} milliseconds", (long)duration.TotalMilliseconds);
 
-            return _driveList;
+            return driveList;
         }
 
         private static void OutputWmiObject(string name, ManagementBaseObject managementObject)
@@ -469,9 +468,9 @@ namespace MeltaZo.CESecure.EncryptoController
             // A DriveInfo is attached for each mounted letter. DriveInfo rejects an invalid or
             // empty letter, and that would throw out of this method.
             List<AvailableDrive> list = Processor.GetMountedDisks();
-            foreach (AvailableDrive v in list)
+            foreach (AvailableDrive drive in list)
             {
-                v.DriveInfo = new DriveInfo(v.DriveLetter);
+                drive.DriveInfo = new DriveInfo(drive.DriveLetter);
             }
 
             return list;
