@@ -154,10 +154,10 @@ namespace MeltaZo.GarteTra
                         int r = Int32.Parse(val.Substring(0, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
 
                         // green and blue components
-                        int ge = Int32.Parse(val.Substring(2, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
-                        int gs = Int32.Parse(val.Substring(4, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
+                        int g = Int32.Parse(val.Substring(2, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
+                        int b = Int32.Parse(val.Substring(4, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
 
-                        return Color.FromArgb(r, ge, gs);
+                        return Color.FromArgb(r, g, b);
                     }
 
                     catch (FormatException)

@@ -15,19 +15,19 @@ namespace MeltaZo.GarteTra
         {
             // useSender is always true here, so the worker always uses the (sender, args)
             // overload.
-            EventInfo Info = new EventInfo(true, sender, eventDelegate, eventArgs);
-            ThreadPool.QueueUserWorkItem(new WaitCallback(EventThreadProc), Info);
+            EventInfo info = new EventInfo(true, sender, eventDelegate, eventArgs);
+            ThreadPool.QueueUserWorkItem(new WaitCallback(EventThreadProc), info);
         }
 
         private static void EventThreadProc(object stateInfo)
         {
-            EventInfo Info = (EventInfo)stateInfo;
+            EventInfo info = (EventInfo)stateInfo;
             // Exceptions from directly invoked handlers are raised on the pool thread, not
             // returned to the caller of RaiseEventAsynchronously.
-            if (Info.UseSender)
-                InvokeUtilities.InvokeEvent(Info.Delegate, Info.Sender, Info.Arguments);
+            if (info.UseSender)
+                InvokeUtilities.InvokeEvent(info.Delegate, info.Sender, info.Arguments);
             else
-                InvokeUtilities.InvokeEvent(Info.Delegate, Info.Arguments);
+                InvokeUtilities.InvokeEvent(info.Delegate, info.Arguments);
         }
     }
 

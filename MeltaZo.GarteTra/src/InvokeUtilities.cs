@@ -26,8 +26,8 @@ namespace MeltaZo.GarteTra
 
             // The order must match the handler's parameters: DynamicInvoke and BeginInvoke bind by
             // position, so a handler of another shape throws.
-            object[] Params = new object[] { sender, args };
-            InvokeEventWorker(method, Params);
+            object[] parameters = new object[] { sender, args };
+            InvokeEventWorker(method, parameters);
         }
 
         /// <summary>
@@ -41,8 +41,8 @@ namespace MeltaZo.GarteTra
             if (method == null)
                 return;
 
-            object[] Params = new object[] { args };
-            InvokeEventWorker(method, Params);
+            object[] parameters = new object[] { args };
+            InvokeEventWorker(method, parameters);
         }
 
         /// <summary>
@@ -58,11 +58,11 @@ namespace MeltaZo.GarteTra
 
             // The same one-element array as the EventArgs overload; passing an EventArgs value
             // selects that overload instead of this one.
-            object[] Params = new object[] { args };
-            InvokeEventWorker(method, Params);
+            object[] parameters = new object[] { args };
+            InvokeEventWorker(method, parameters);
         }
 
-        private static void InvokeEventWorker(Delegate method, object[] Params)
+        private static void InvokeEventWorker(Delegate method, object[] parameters)
         {
             try
             {
@@ -77,9 +77,9 @@ namespace MeltaZo.GarteTra
                     // not reach this catch; direct calls run synchronously in invocation-list
                     // order.
                     if (sync != null && sync.InvokeRequired)
-                        sync.BeginInvoke(del, Params);
+                        sync.BeginInvoke(del, parameters);
                     else
-                        del.DynamicInvoke(Params);
+                        del.DynamicInvoke(parameters);
                 }
             }
             catch (Exception ex)

@@ -76,10 +76,9 @@ namespace MeltaZo.GarteTra.Drawing
             {
                 throw new ArgumentNullException("graphics");
             }
-            // The radius is already a float, so this conversion leaves it unchanged; the integer
-            // rectangle fields widen to float, which selects the float overload.
-            float fleft = Convert.ToSingle(radius);
-            FillRoundRectangle(graphics, brush, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height, fleft);
+            // The radius is a float, so the integer rectangle fields widen to float, which selects
+            // the float overload.
+            FillRoundRectangle(graphics, brush, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height, radius);
         }
 
         /// <summary>
@@ -191,10 +190,10 @@ namespace MeltaZo.GarteTra.Drawing
             if (radius <= 0.0F)
             {
                 // A radius of zero or less gives a plain closed rectangle with square corners.
-                GraphicsPath mPath = new GraphicsPath();
-                mPath.AddRectangle(baseRect);
-                mPath.CloseFigure();
-                return mPath;
+                GraphicsPath rectanglePath = new GraphicsPath();
+                rectanglePath.AddRectangle(baseRect);
+                rectanglePath.CloseFigure();
+                return rectanglePath;
             }
 
             // if the corner radius is greater than or equal to half the width, or height (whichever is shorter) then return a capsule instead of a lozenge
@@ -348,12 +347,10 @@ namespace MeltaZo.GarteTra.Drawing
         /// <exception cref="ArgumentNullException">image is null.</exception>
         public static Image CreateAspectProperImage(Image image, Size targetSize)
         {
-            Image drawBitmap = null;
-
             // A new Bitmap of this size defaults to 32 bits per pixel with alpha and starts fully
             // transparent, so areas the scaled image does not cover stay transparent; a zero width
             // or height makes the constructor throw.
-            drawBitmap = new Bitmap(targetSize.Width, targetSize.Height);
+            Image drawBitmap = new Bitmap(targetSize.Width, targetSize.Height);
             if (drawBitmap == null)
             {
                 return null;
@@ -517,7 +514,7 @@ namespace MeltaZo.GarteTra.Drawing
             if ((long)image.Width * targetSize.Height > (long)image.Height * targetSize.Width)
             {
                 // keep x dimension constant, shrink y according to aspect ratio
-                float ratio = (float)image.Height / (float)image.Width;
+                float ratio = (float)image.Height / image.Width;
                 width = targetSize.Width;
                 height = Convert.ToInt32(width * ratio);
                 // Integer halves centre the result; a 200 by 100 image on a 100 by 100 target
@@ -529,7 +526,7 @@ namespace MeltaZo.GarteTra.Drawing
             else
             {
                 // keep y dimension constant, shrink x according to aspect ratio
-                float ratio = (float)image.Width / (float)image.Height;                
+                float ratio = (float)image.Width / image.Height;                
                 height = targetSize.Height;
                 width = Convert.ToInt32(height * ratio);
                 // For a 100 by 200 image on a 100 by 100 target, the ratio is 0.5, height 100 and
