@@ -69,11 +69,11 @@ namespace MeltaZo.CESecure.EncryptoController
             foreach (AvailableDrive drive in mountedDrives)
             {
                 // First check to see if this is a file based mount
-                if (drive.DriveName.StartsWith(@"\??\", StringComparison.InvariantCulture))
+                if (drive.DriveName.StartsWith(Common.VaultHeader, StringComparison.InvariantCulture))
                 {
                     // The part after the \??\ prefix is the backing vault file path, e.g.
                     // \??\C:\v.vlt gives C:\v.vlt.
-                    string path = drive.DriveName.Substring(@"\??\".Length);
+                    string path = drive.DriveName.Substring(Common.VaultHeader.Length);
                     if (!File.Exists(path))
                     {
                         // Forced, because the backing file is gone and the volume cannot be
